@@ -3,6 +3,15 @@ using UnityEngine.UI;
 using Photon;
 using BrilliantBingo.Code.Infrastructure.Core;
 
+/// <summary>Shop categories: Пакости, Гадости, Мерзости, Приятности, Полезности, Чудеса.</summary>
+public enum TypeAct { Dirty, Bad, Evel, Good, VeryGood, Beautiful }
+
+/// <summary>Power tier an action costs: PowerPanel's three limits.</summary>
+public enum Power { Low, Medium, High }
+
+/// <summary>Indexes GameInfo.Currency: 0 coins, 1 crystals.</summary>
+public enum CurrencyType { Coins, Crystal }
+
 /// <summary>
 /// Класс-абстракция для действий, которые может использовать юзер. Определяет какие полдя должны быть у конкретного действия.
 /// </summary>
@@ -61,7 +70,7 @@ public class Act : MonoBehaviour
     /// <summary>
     /// Какая валюта начисляется этим действием, либо снимается, либо даётся влюбом варианте. Смотреть то куда назначается эта валюта на вкладке EFFECT.
     /// </summary>
-    public Currency CurrencyType;
+    public CurrencyType CurrencyType;
 
     /// <summary>
     /// Значение действия. Уровень его прокачки.
@@ -190,7 +199,7 @@ public class Act : MonoBehaviour
         SFXImageG.transform.SetParent(DialogManager.Instance.MultiplayerPanel.transform, false);
         SFXImageG.GetComponent<RectTransform>().position = MasterGO.GetComponent<RectTransform>().position + new Vector3(10, 0, 0);
         SFXImageG.GetComponent<Image>().sprite = Icon;
-        if (Lang.Selected == Lang.EnumLang.ru)
+        if (Lang.Selected == Language.RU)
         {
             SFXImageG.GetComponentInChildren<Text>().text = NameRU;
         }
@@ -246,7 +255,7 @@ public class Act : MonoBehaviour
         {
             if (PlayersPanel.Instance.ActionToPlayer.PrizeCoins[PlayersPanel.Instance.ActionToPlayer.power] > 0)
             {
-                GameInfo.Instance.Currency[0] = PlayersPanel.Instance.ActionToPlayer.PrizeCoins[PlayersPanel.Instance.ActionToPlayer.power];
+                GameInfo.Instance.Currency[0] += PlayersPanel.Instance.ActionToPlayer.PrizeCoins[PlayersPanel.Instance.ActionToPlayer.power];
                 //Показываем полученные деньги за действие.
                 GameObject GiveCoins = (GameObject)Instantiate(DialogManager.Instance.GiveCoinsImagePrefab);
                 GiveCoins.transform.SetParent(DialogManager.Instance.MultiplayerPanel.transform, false);
@@ -328,13 +337,13 @@ public class Act : MonoBehaviour
                 DenySFXImage.transform.SetParent(DialogManager.Instance.MultiplayerPanel.transform, false);
                 DenySFXImage.GetComponent<RectTransform>().position = PlayersPanel.Instance.AllUIPlayers[j].gameObject.GetComponent<RectTransform>().position + new Vector3(30, 0, 0);
                 DenySFXImage.GetComponent<Image>().sprite = DefendAction.Icon;
-                if (Lang.Selected == Lang.EnumLang.ru)
+                if (Lang.Selected == Language.RU)
                 {
                     DenySFXImage.GetComponentInChildren<Text>().text = DefendAction.NameRU;
                 }
                 else
                 {
-                    DenySFXImage.GetComponent<Text>().text = DefendAction.NameEN;
+                    DenySFXImage.GetComponentInChildren<Text>().text = DefendAction.NameEN;
                 }
                 Destroy(DenySFXImage, 3);
 
@@ -342,13 +351,13 @@ public class Act : MonoBehaviour
                 SFXImageG.transform.SetParent(DialogManager.Instance.MultiplayerPanel.transform, false);
                 SFXImageG.GetComponent<RectTransform>().position = PlayersPanel.Instance.AllUIPlayers[j].gameObject.GetComponent<RectTransform>().position + new Vector3(10, 0, 0);
                 SFXImageG.GetComponent<Image>().sprite = this.Icon;
-                if (Lang.Selected == Lang.EnumLang.ru)
+                if (Lang.Selected == Language.RU)
                 {
                     SFXImageG.GetComponentInChildren<Text>().text = NameRU;
                 }
                 else
                 {
-                    SFXImageG.GetComponent<Text>().text = NameEN;
+                    SFXImageG.GetComponentInChildren<Text>().text = NameEN;
                 }
                 Destroy(SFXImageG, 3);
             }
@@ -425,13 +434,13 @@ public class Act : MonoBehaviour
                 SFXImageG.transform.SetParent(DialogManager.Instance.MultiplayerPanel.transform, false);
                 SFXImageG.GetComponent<RectTransform>().position = PlayersPanel.Instance.AllUIPlayers[i].gameObject.GetComponent<RectTransform>().position + new Vector3(10, 0, 0);
                 SFXImageG.GetComponent<Image>().sprite = this.Icon;
-                if (Lang.Selected == Lang.EnumLang.ru)
+                if (Lang.Selected == Language.RU)
                 {
                     SFXImageG.GetComponentInChildren<Text>().text = NameRU;
                 }
                 else
                 {
-                    SFXImageG.GetComponent<Text>().text = NameEN;
+                    SFXImageG.GetComponentInChildren<Text>().text = NameEN;
                 }
 
                 Destroy(SFXImageG, 3);

@@ -2,6 +2,9 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 
+/// <summary>Chat templates, in the order of Lang.TemplateChatMSGRU/EN; Custom is a typed message.</summary>
+public enum MsgTemplate { Hello, Peace, NoBadTricks, OK, No, WTF, Revenge, GoToHell, Custom }
+
 public class Chat : MonoBehaviour
 {
     public static Chat Instance { get; private set; }
@@ -80,7 +83,7 @@ public class Chat : MonoBehaviour
         if (templ == MsgTemplate.Custom)
             ChatMsgGO.GetComponentInChildren<Text>().text = NameUser + ": " + ToPlayer + " " + Message;
         else
-            if (Lang.Selected == eLang.Ru) ChatMsgGO.GetComponentInChildren<Text>().text = NameUser + ": " + ToPlayer + " " + Lang.TemplateChatMSGRU[((int)templ)];
+            if (Lang.Selected == Language.RU) ChatMsgGO.GetComponentInChildren<Text>().text = NameUser + ": " + ToPlayer + " " + Lang.TemplateChatMSGRU[((int)templ)];
         else
             ChatMsgGO.GetComponentInChildren<Text>().text = NameUser + ": " + ToPlayer + " " + Lang.TemplateChatMSGEN[((int)templ)];
         Destroy(ChatMsgGO, 4f);

@@ -17,7 +17,7 @@ public class ChatMSG : MonoBehaviour {
 		{
 			GetComponent<Button>().enabled = false;
 		}
-		if (Lang.Selected == eLang.Ru)
+		if (Lang.Selected == Language.RU)
 			TemplNameTxt.text = Lang.TemplateChatMSGRU[(int)TemplMSG];
 		else
 			TemplNameTxt.text = Lang.TemplateChatMSGEN[(int)TemplMSG];

@@ -40,7 +40,7 @@ public class DayAward : MonoBehaviour
 			SecondsToTakeCrystal--;
 			if (SecondsToTakeCrystal <= 0)
 			{
-				if (Lang.Selected == eLang.Ru)
+				if (Lang.Selected == Language.RU)
 				{
 					GiveFreeCrystal.gameObject.GetComponentInChildren<Text>().text = Lang.TakeRU;
 					ShopPhys.Instance.FreeCrystalT.text = Lang.FreeCrystalAwalRU;
@@ -58,7 +58,7 @@ public class DayAward : MonoBehaviour
 			{
 				GiveFreeCrystal.gameObject.GetComponentInChildren<Text>().text = "00:" + SecondsToTakeCrystal.ToString("00");
 				GiveFreeCrystal.interactable = false;
-				if (Lang.Selected == eLang.Ru)
+				if (Lang.Selected == Language.RU)
 				{
 					ShopPhys.Instance.FreeCrystalT.text = Lang.WaitAwalVideoRU + "00:" + SecondsToTakeCrystal.ToString("00");
 				}
@@ -155,7 +155,9 @@ public class DayAward : MonoBehaviour
 		Debug.Log("Server Days " + ServerDays + " Local days " + LocalDays +
 		" || " + "Server Hours " + ServerHours + " Local hours " + LocalHours +
 		" || " + "Server Minutes " + ServerMinutes + " Local minutes " + LocalMinutes + "=================================");
-		if ((ServerDays - LocalDays == 1) && (ServerHours < LocalHours))
+		// The award is due 24 hours after the last one, so on the next day it opens once the hour
+		// of the last award is reached.
+		if ((ServerDays - LocalDays == 1) && (ServerHours >= LocalHours))
 		{
 			ActivateTakeAwardButton();
 		}
@@ -163,13 +165,14 @@ public class DayAward : MonoBehaviour
 		{ActivateTakeAwardButton();}
 		else
 		{
+			// Hours are counted across midnight, so the countdown on the next day stays within 23.
 			if (ServerMinutes >= LocalMinutes)
 			{
-				DeactivateTakeAwardButton(23-(ServerHours-LocalHours), 59 - Mathf.Abs(ServerMinutes - LocalMinutes));
+				DeactivateTakeAwardButton(23 - ((ServerDays - LocalDays) * 24 + ServerHours - LocalHours), 59 - Mathf.Abs(ServerMinutes - LocalMinutes));
 			}
 			else
 			{
-				DeactivateTakeAwardButton(23 - (ServerHours-LocalHours), 59 - Mathf.Abs(LocalMinutes - ServerMinutes));
+				DeactivateTakeAwardButton(23 - ((ServerDays - LocalDays) * 24 + ServerHours - LocalHours), 59 - Mathf.Abs(LocalMinutes - ServerMinutes));
 			}
 		}
 	}
@@ -178,7 +181,7 @@ public class DayAward : MonoBehaviour
 	{
 
 		GiveDayAward.interactable = true;
-		if (Lang.Selected == eLang.Ru)
+		if (Lang.Selected == Language.RU)
 		{
 			GiveDayAward.gameObject.GetComponentInChildren<Text>().text = Lang.TakeRU;
 		}

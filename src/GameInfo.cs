@@ -1,23 +1,6 @@
 using UnityEngine;
 using com.ootii.Messages;
 using System.Collections.Generic;
-public class Act
-{
-	public string NameRU;
-	public string NameEN;
-
-	public int Tipe;
-	public int Gold;
-    public double Gold_float;
-	public int Crystal;
-    public double Crystal_float;
-	public float Time;
-
-	public float power;
-	public List<float> Powers;
-}
-
-
 public class GameInfo : MonoBehaviour 
 {
 	#region Initialization

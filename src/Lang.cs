@@ -1,5 +1,9 @@
 using UnityEngine;
 using UnityEngine.UI;
+
+/// <summary>RU is 0: the scripts compare (int)Lang.Selected with 0 for Russian.</summary>
+public enum Language { RU, EN }
+
 public class Lang : MonoBehaviour {
 	/// <summary>
 	/// Static and shared by every Lang instance. It stays RU until a Lang Start runs, and each

@@ -57,7 +57,7 @@ public class Lobby : MonoBehaviour
 									StartCoroutine(KeepCheckingAvatar());
                                    LoadSave.Instance.LoadGame("BGG");
 								}
-								else if (Lang.Selected == Languages.RU)
+								else if (Lang.Selected == Language.RU)
 								{
 									ShowErrorWindow(Lang.ErrorAuthRU, true);
 								}
@@ -86,6 +86,11 @@ public class Lobby : MonoBehaviour
 
 public void CheckLoadUserInfo()
 {
+	// LoadGame takes the signed-in user's name, so a name means the user is in and the save loaded.
+	if (GameInfo.Instance.Name != string.Empty)
+		ActivateMainPanel();
+	else if (!CriticalError)
+		Invoke("CheckLoadUserInfo", 1f);
 }
 
 
@@ -183,7 +188,7 @@ public void OpenStartGameBonus()
 {
 	StartGameBonus.SetActive(true);
 
-	if (Lang.Selected == Languages.RU)
+	if (Lang.Selected == Language.RU)
 		StartGameBonus.GetComponentInChildren<Text>().text = Lang.StartGameBonusRU;
 	else
 		StartGameBonus.GetComponentInChildren<Text>().text = Lang.StartGameBonusEN;

@@ -76,8 +76,8 @@ public class PlayersPanel : MonoBehaviour
         // Setup it's coordinates
         SelectPlayerIMG.transform.position = AllUIPlayers[0].transform.position + new Vector3(-30, 0, 0);
         Debug.Log("Please choose player for action");
-        // Start swaping of players img positon
-        Invoke("ChangeSelectedPlayer", 0.5f);
+        // Start swaping of players img positon every 0.5 s until a player is picked
+        InvokeRepeating("ChangeSelectedPlayer", 0.5f, 0.5f);
     }
 
     // function for updatting of selected player.(You have some time to find player by yourself.
@@ -138,7 +138,7 @@ public class PlayersPanel : MonoBehaviour
             CurrUIPlayer.Name.text = MyPlayer.Name;
             CurrUIPlayer.AttachedPlayer = MyPlayer;
             // Karma is shown on a 0..1000 scale, so a karma of 250 fills 0.25. Zero and negative
-            // values take the bad bar, and a negative value gives a negative fill amount.
+            // values take the bad bar, filled by the absolute value as on the main panel.
             if(MyPlayer.Karma > 0)
             {
                 CurrUIPlayer.GoodCarma.fillAmount = (float)MyPlayer.Karma/1000.0f;
@@ -146,7 +146,7 @@ public class PlayersPanel : MonoBehaviour
             }
             else
             {
-                CurrUIPlayer.BadCarma.fillAmount = (float)MyPlayer.Karma / 1000.0f;
+                CurrUIPlayer.BadCarma.fillAmount = Mathf.Abs((float)MyPlayer.Karma / 1000.0f);
                 CurrUIPlayer.GoodCarma.gameObject.SetActive(false);
             }
             AllUIPlayers.Add(CurrUIPlayer);

@@ -338,7 +338,8 @@ public class PowerPanel : MonoBehaviour
     public void ClearActionPanel()
     {
 
-        UIAct[] tmp = ActionsPanel.GetComponentsInChildren<UIAct>();
+        // Inactive entries count too: the panel may be hidden when a new category opens.
+        UIAct[] tmp = ActionsPanel.GetComponentsInChildren<UIAct>(true);
         if (tmp.Length > 0)
         {
             foreach (UIAct tmp_elem in tmp)

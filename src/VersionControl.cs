@@ -44,7 +44,7 @@ public class VersionControl : MonoBehaviour {
 	{
 		VersionPanel.SetActive(true);
 
-		if (Lang.Selected == Languages.RU)
+		if (Lang.Selected == Language.RU)
 			VersionPanel.GetComponentInChildren<Text>().text = Lang.VersionOutdateRU;
 		else
 			VersionPanel.GetComponentInChildren<Text>().text = Lang.VersionOutdateEN;
