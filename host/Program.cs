@@ -64,7 +64,7 @@ public static class Host
             foreach (var x in Active(go.transform.GetChild(i).gameObject, path)) yield return x;
     }
 
-    static IEnumerable<(GameObject go, string path)> Scene() => Engine.Roots.SelectMany(r => Active(r, null));
+    public static IEnumerable<(GameObject go, string path)> Scene() => Engine.Roots.SelectMany(r => Active(r, null));
 
     /// <summary>The active object NAME, or the N-th of that name with NAME#N.</summary>
     public static GameObject Find(string spec)

@@ -17,7 +17,7 @@ public class ClientServer : Photon.PunBehaviour
 
     public override void OnConnectedToMaster()
     {
-        PhotonNetwork.JoinOrCreateRoom("BingoRoom", null, null);
+        PhotonNetwork.JoinOrCreateRoom("Main", null, null);
     }
 
     public override void OnJoinedRoom()

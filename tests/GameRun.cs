@@ -1,0 +1,99 @@
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using UnityEngine;
+using UnityEngine.UI;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// One run of the game from the start, through the host's scenes, with its own save folder, its own
+/// output and the version host pointed at a server on this machine.
+/// </summary>
+public sealed class GameRun : IDisposable
+{
+    public readonly List<string> Lines = new List<string>();
+    public readonly UpdateServer Updates = new UpdateServer();
+    readonly string saveDir = Directory.CreateTempSubdirectory("game-save").FullName;
+
+    public GameRun(bool boot = true)
+    {
+        Environment.SetEnvironmentVariable("GAME_SAVE_DIR", saveDir);
+        Environment.SetEnvironmentVariable("http_proxy", Updates.Url);
+        Updates.Files["/Ver.txt"] = Application.version;
+        Engine.Output = Lines.Add;
+        if (boot) Boot();
+    }
+
+    /// <summary>From the start to the main panel; the first start's bonus window is closed.</summary>
+    public void Boot()
+    {
+        Host.Boot();
+        Do("wait 8");
+        if (Shown("StartGameBonus")) Do("click CloseBonus");
+    }
+
+    public void Do(params string[] commands)
+    {
+        foreach (string c in commands) Host.Run(c);
+    }
+
+    public static GameInfo Info => GameInfo.Instance;
+    public static T Get<T>(string spec) => Host.Find(spec).GetComponent<T>();
+    public static string Text(string spec) => Host.Find(spec).GetComponentInChildren<Text>().text;
+    public static bool Shown(string spec) => Host.Scene().Any(x => x.go.name == spec);
+    public bool Printed(string part) => Lines.Any(l => l.Contains(part));
+
+    /// <summary>Buys the named actions as the shop does, then keeps the save.</summary>
+    public static void Own(params string[] names)
+    {
+        foreach (string n in names) Info.BuyItemItself(Info.AllActions.Find(a => a.NameEN == n));
+    }
+
+    /// <summary>Into the game scene, connected and in a room, with the named players listed.</summary>
+    public void Play(params string[] players)
+    {
+        Do("click Play", "wait 1");
+        foreach (string p in players) Do("join " + p + " 2 100");
+    }
+
+    public void Dispose()
+    {
+        Engine.Output = Console.WriteLine;
+        Environment.SetEnvironmentVariable("http_proxy", null);
+        Updates.Dispose();
+        Directory.Delete(saveDir, true);
+    }
+}
+
+/// <summary>The version host on this machine: answers a proxied GET with the file of that path, else 404.</summary>
+public sealed class UpdateServer : IDisposable
+{
+    readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+    public readonly Dictionary<string, string> Files = new Dictionary<string, string>();
+    public string Url => "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port;
+
+    public UpdateServer()
+    {
+        listener.Start();
+        Task.Run(Serve);
+    }
+
+    async Task Serve()
+    {
+        while (true)
+        {
+            using TcpClient client = await listener.AcceptTcpClientAsync();
+            NetworkStream stream = client.GetStream();
+            var reader = new StreamReader(stream);
+            string path = new Uri(reader.ReadLine().Split(' ')[1]).AbsolutePath;
+            while (!string.IsNullOrEmpty(reader.ReadLine())) { }
+            bool found = Files.TryGetValue(path, out string body);
+            byte[] bytes = Encoding.UTF8.GetBytes(body ?? "");
+            string head = (found ? "HTTP/1.1 200 OK" : "HTTP/1.1 404 Not Found") + "\r\nContent-Length: " + bytes.Length + "\r\nConnection: close\r\n\r\n";
+            await stream.WriteAsync(Encoding.ASCII.GetBytes(head).Concat(bytes).ToArray());
+        }
+    }
+
+    public void Dispose() => listener.Stop();
+}
