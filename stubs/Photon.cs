@@ -117,6 +117,7 @@ public static class PhotonNetwork
 
     internal static void Reset()
     {
+        lastId = 0;
         players.Clear();
         connected = false;
         player = null;
