@@ -44,6 +44,9 @@ public sealed class GameRun : IDisposable
     public static bool Shown(string spec) => Host.Scene().Any(x => x.go.name == spec);
     public bool Printed(string part) => Lines.Any(l => l.Contains(part));
 
+    /// <summary>The texts of the active objects of that name, in scene order.</summary>
+    public static string[] Popups(string name) => Host.Scene().Where(x => x.go.name == name).Select(x => x.go.GetComponentInChildren<Text>().text).ToArray();
+
     /// <summary>Buys the named actions as the shop does, then keeps the save.</summary>
     public static void Own(params string[] names)
     {

@@ -6,7 +6,6 @@ using static GameRun;
 public class GameSceneTests
 {
     static string[] Entries() => PowerPanel.Instance.ActionsPanel.GetComponentsInChildren<UIAct>(true).Select(u => u.Name.text).ToArray();
-    static string[] Popups(string name) => Host.Scene().Where(x => x.go.name == name).Select(x => x.go.GetComponentInChildren<Text>().text).ToArray();
 
     /// <summary>Power is set as if it had grown, then the category and its first action are clicked.</summary>
     static void Use(GameRun run, string category, float power = 1f)
