@@ -552,7 +552,7 @@ namespace UnityEngine
         static readonly JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true };
 
         static IEnumerable<FieldInfo> Fields(Type t) => t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-            .Where(f => (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsNotSerialized);
+            .Where(f => (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsDefined(typeof(NonSerializedAttribute)));
 
         public static string ToJson(object obj)
         {

@@ -149,7 +149,7 @@ public class RuleTests
             Action(name).Affect(-1, "2");
         }
         run.Do("wait 0.1");
-        Assert.Empty(Host.Scene().Where(x => x.go.name.EndsWith("Popup") || x.go.name == "ActionEffect"));
+        Assert.DoesNotContain(Host.Scene(), x => x.go.name.EndsWith("Popup") || x.go.name == "ActionEffect");
         Assert.Equal((0.5f, 0, 0), (PowerPanel.Instance.PowerNum, Info.GivedXP, Info.GivedCurrency[0]));
         string[] plain = { "Curse", "Fast", "Freeze", "GiveMoney", "HackAttack" };
         foreach (string name in plain) Action(name).Affect(1, "2");
