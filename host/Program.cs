@@ -110,7 +110,7 @@ public static class Host
     {
         GameObject go = Find(spec);
         if (go == null) return;
-        foreach (MonoBehaviour b in go.GetComponentsInChildren<MonoBehaviour>().Where(b => b.gameObject == go))
+        foreach (MonoBehaviour b in go.GetComponents<MonoBehaviour>())
             b.GetType().GetMethod(method)?.Invoke(b, null);
     }
 

@@ -43,7 +43,7 @@ public class PhotonView : MonoBehaviour
 
     internal void Run(string methodName, PhotonPlayer sender, object[] args)
     {
-        foreach (MonoBehaviour b in GetComponents())
+        foreach (MonoBehaviour b in gameObject.GetComponents<MonoBehaviour>())
         {
             MethodInfo m = b.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             if (m == null || !m.IsDefined(typeof(PunRPC))) continue;
@@ -59,8 +59,6 @@ public class PhotonView : MonoBehaviour
             m.Invoke(b, values);
         }
     }
-
-    IEnumerable<MonoBehaviour> GetComponents() => gameObject.components.OfType<MonoBehaviour>().ToList();
 }
 
 namespace Photon

@@ -53,11 +53,12 @@ namespace UnityEngine
             T c = new T { go = this };
             Engine.FillSerialized(c);
             components.Add(c);
-            if (!Engine.Loading && activeInHierarchy) Engine.Awake(c);
+            if (!Engine.Loading && activeInHierarchy && c is MonoBehaviour b) Engine.Awake(b);
             return c;
         }
 
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
+        public T[] GetComponents<T>() => components.OfType<T>().ToArray();
         public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
@@ -201,7 +202,6 @@ namespace UnityEngine
             int level = pendingLevel;
             pendingLevel = -1;
             foreach (GameObject go in roots.ToList()) if (!kept.Contains(go)) Kill(go);
-            roots.RemoveAll(g => !g);
             Application.loadedLevel = level;
             Loading = true;
             try { SceneBuilder(level); } finally { Loading = false; }
@@ -267,11 +267,6 @@ namespace UnityEngine
             if (b.awoken) return;
             b.awoken = true;
             Call(b, "Awake");
-        }
-
-        internal static void Awake(Component c)
-        {
-            if (c is MonoBehaviour b) Awake(b);
         }
 
         internal static void AwakeTree(GameObject go)
