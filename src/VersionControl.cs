@@ -59,7 +59,7 @@ public class VersionControl : MonoBehaviour {
 
 	IEnumerator GetStoreURL()
 	{
-		WWW www = new WWW("http://updates.example/url.txt");
+		WWW www = new WWW("https://updates.example/url.txt");
 		yield return www;
 
 		if (www.error != null)
@@ -70,7 +70,7 @@ public class VersionControl : MonoBehaviour {
 		else if (HasStoreScheme(www.text))
 		{
 			Debug.Log("NEW Store URL is: " + www.text);
-			StoreURL = www.text;
+			StoreURL = www.text.Trim();
 		}
 		else
 		{

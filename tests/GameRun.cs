@@ -1,5 +1,8 @@
 using System.Net;
+using System.Net.Security;
 using System.Net.Sockets;
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using UnityEngine;
 using UnityEngine.UI;
@@ -20,7 +23,7 @@ public sealed class GameRun : IDisposable
     {
         Environment.SetEnvironmentVariable("GAME_SAVE_DIR", saveDir);
         Environment.SetEnvironmentVariable("http_proxy", Updates.Url);
-        Updates.Files["/Ver.txt"] = Application.version;
+        Updates.Files["http://updates.example/Ver.txt"] = Application.version;
         Engine.Output = Lines.Add;
         if (boot) Boot();
     }
@@ -69,17 +72,42 @@ public sealed class GameRun : IDisposable
     }
 }
 
-/// <summary>The version host on this machine: answers a proxied GET with the file of that path, else 404.</summary>
+/// <summary>
+/// The version host on this machine, as a proxy: a plain GET and a CONNECT tunnel (TLS with a
+/// certificate for updates.example that the user's root store trusts while it runs) are answered
+/// with the file of that URL, else 404.
+/// </summary>
 public sealed class UpdateServer : IDisposable
 {
+    static readonly X509Certificate2 Certificate = MakeCertificate();
     readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+    readonly X509Store roots = new X509Store(StoreName.Root, StoreLocation.CurrentUser);
     public readonly Dictionary<string, string> Files = new Dictionary<string, string>();
     public string Url => "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port;
 
     public UpdateServer()
     {
+        roots.Open(OpenFlags.ReadWrite);
+        roots.Add(X509CertificateLoader.LoadCertificate(Certificate.RawData));
         listener.Start();
         Task.Run(Serve);
+    }
+
+    static X509Certificate2 MakeCertificate()
+    {
+        var request = new CertificateRequest("CN=updates.example", ECDsa.Create(), HashAlgorithmName.SHA256);
+        var names = new SubjectAlternativeNameBuilder();
+        names.AddDnsName("updates.example");
+        request.CertificateExtensions.Add(names.Build());
+        return request.CreateSelfSigned(DateTimeOffset.Now.AddDays(-1), DateTimeOffset.Now.AddDays(1));
+    }
+
+    /// <summary>Reads a request's head and gives its target.</summary>
+    static string Target(Stream stream)
+    {
+        var head = new StringBuilder();
+        for (int b; !head.ToString().EndsWith("\r\n\r\n") && (b = stream.ReadByte()) >= 0;) head.Append((char)b);
+        return head.ToString().Split(' ')[1];
     }
 
     async Task Serve()
@@ -87,16 +115,28 @@ public sealed class UpdateServer : IDisposable
         while (true)
         {
             using TcpClient client = await listener.AcceptTcpClientAsync();
-            NetworkStream stream = client.GetStream();
-            var reader = new StreamReader(stream);
-            string path = new Uri(reader.ReadLine().Split(' ')[1]).AbsolutePath;
-            while (!string.IsNullOrEmpty(reader.ReadLine())) { }
-            bool found = Files.TryGetValue(path, out string body);
+            Stream stream = client.GetStream();
+            string url = Target(stream);
+            if (!url.Contains("://"))
+            {
+                await stream.WriteAsync(Encoding.ASCII.GetBytes("HTTP/1.1 200 Connection established\r\n\r\n"));
+                var tls = new SslStream(stream);
+                await tls.AuthenticateAsServerAsync(Certificate);
+                stream = tls;
+                url = "https://" + url.Split(':')[0] + Target(stream);
+            }
+            bool found = Files.TryGetValue(url, out string body);
             byte[] bytes = Encoding.UTF8.GetBytes(body ?? "");
             string head = (found ? "HTTP/1.1 200 OK" : "HTTP/1.1 404 Not Found") + "\r\nContent-Length: " + bytes.Length + "\r\nConnection: close\r\n\r\n";
             await stream.WriteAsync(Encoding.ASCII.GetBytes(head).Concat(bytes).ToArray());
         }
     }
 
-    public void Dispose() => listener.Stop();
+    public void Dispose()
+    {
+        listener.Stop();
+        if (!roots.IsOpen) return;
+        roots.Remove(Certificate);
+        roots.Close();
+    }
 }

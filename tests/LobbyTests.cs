@@ -65,13 +65,13 @@ public class LobbyTests
     public void OtherVersion_ShowsVersionPanel_WithTheFetchedStoreUrl()
     {
         using var run = new GameRun(boot: false);
-        run.Updates.Files["/Ver.txt"] = "9.9";
-        run.Updates.Files["/url.txt"] = "market://details?id=new.build";
+        run.Updates.Files["http://updates.example/Ver.txt"] = "9.9";
+        run.Updates.Files["https://updates.example/url.txt"] = "market://details?id=new.build\n";
         Host.Boot();
         run.Do("wait 1");
         Assert.Equal(Lang.VersionOutdateEN, Text("VersionPanel"));
         run.Do("click UpdateVersion");
-        Assert.True(run.Printed("[url] open market://details?id=new.build"));
+        Assert.Contains("[url] open market://details?id=new.build", run.Lines);
     }
 
     [Fact]

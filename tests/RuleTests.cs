@@ -75,8 +75,8 @@ public class RuleTests
             Host.Boot();
             run.Do("wait 1");
             Assert.False(Shown("VersionPanel") || Shown("ErrorWindow"));
-            run.Updates.Files["/Ver.txt"] = "0.1";
-            run.Updates.Files["/url.txt"] = "https://example.org/elsewhere";
+            run.Updates.Files["http://updates.example/Ver.txt"] = "0.1";
+            run.Updates.Files["https://updates.example/url.txt"] = "https://example.org/elsewhere";
             Host.Boot();
             run.Do("wait 1", "click UpdateVersion");
             Assert.True(run.Printed("Store URL ignored"));
