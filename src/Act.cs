@@ -133,7 +133,7 @@ public class Act : MonoBehaviour
         // Power is paid before any visual check, so the cost is charged even when no effect image
         // is shown.
         PowerPanel.Instance.ReducePower(NeedPowerToUse);
-        if (SFXAC != null)
+        if (SFXAC != null && SFXImage != null)
         {
             SFXImage.GetComponent<AudioSource>().clip = SFXAC;
         }

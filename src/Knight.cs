@@ -18,7 +18,7 @@ public class Knight : Act
 	}
 
 	/// <summary>
-	/// Good is always blocked; Bad needs power above 2; Evel needs above 3.
+	/// Good is always blocked; Bad and Evel need the top power, 3.
 	/// </summary>
 	public override bool CheckShieldResistance(Act forceAction, int power)
 	{
@@ -26,7 +26,7 @@ public class Knight : Act
 				return true;
 		if (forceAction.typeAct == TypeAct.Bad && (this.power > 2))
 			return true;
-		if (forceAction.typeAct ==  TypeAct.Evel && this.power > 3)
+		if (forceAction.typeAct ==  TypeAct.Evel && this.power > 2)
 			return true;
 		
 		// Any other action type is never blocked by this shield.

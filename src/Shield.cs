@@ -21,22 +21,22 @@ public class Shield : Act
 	/// </summary>
 	public override bool CheckShieldResistance(Act forceAction, int power)
 	{
-		// Power above 3 blocks every time; lower power blocks by chance.
-		if ((forceAction.typeAct==TypeAct.Good || forceAction.typeAct == TypeAct.Bad) && this.power > 3)
+		// The top power, 3, blocks every time; lower power blocks by chance.
+		if ((forceAction.typeAct==TypeAct.Good || forceAction.typeAct == TypeAct.Bad) && this.power > 2)
 			return true;
-		if ((forceAction.typeAct==TypeAct.Good || forceAction.typeAct == TypeAct.Bad) && this.power == 3)
+		if ((forceAction.typeAct==TypeAct.Good || forceAction.typeAct == TypeAct.Bad) && this.power == 2)
 		{
-			// Power 3 blocks 25%, power 2 blocks 50%, power 1 or less blocks 75%.
-			if(Random.value > .75f)
+			// Power 2 blocks 75%, power 1 blocks 50%, power 0 blocks 25%.
+			if(Random.value > .25f)
 				return true;
 		}
-		else if ((forceAction.typeAct==TypeAct.Good || forceAction.typeAct == TypeAct.Bad) && this.power == 2)
+		else if ((forceAction.typeAct==TypeAct.Good || forceAction.typeAct == TypeAct.Bad) && this.power == 1)
 		{
 			if(Random.value > .5f)
 				return true;
 		}
-		else if ((forceAction.typeAct==TypeAct.Good || forceAction.typeAct == TypeAct.Bad) && this.power <=1 )
-			if(Random.value > .25f)
+		else if ((forceAction.typeAct==TypeAct.Good || forceAction.typeAct == TypeAct.Bad) && this.power <=0 )
+			if(Random.value > .75f)
 				return true;
 				
 		return false;

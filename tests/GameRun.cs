@@ -42,6 +42,8 @@ public sealed class GameRun : IDisposable
     }
 
     public static GameInfo Info => GameInfo.Instance;
+    /// <summary>A seed whose first Random.value lies in (low, high].</summary>
+    public static int SeedFor(double low, double high) => Enumerable.Range(0, 999).First(s => new System.Random(s).NextDouble() is double v && v > low && v <= high);
     public static T Get<T>(string spec) => Host.Find(spec).GetComponent<T>();
     public static string Text(string spec) => Host.Find(spec).GetComponentInChildren<Text>().text;
     public static bool Shown(string spec) => Host.Scene().Any(x => x.go.name == spec);

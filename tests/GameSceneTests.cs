@@ -106,20 +106,24 @@ public class GameSceneTests
     }
 
     [Fact]
-    public void ReceivedAction_TakesItsEffect_UnlessAnAppliedKnightBlocksIt()
+    public void ReceivedAction_TakesItsEffect_UnlessAnAppliedShieldOrKnightAtTheTopBlocksIt()
     {
         using var run = new GameRun();
         run.Play("Bob");
         run.Do("rpc 2 ReceiveAction Thief 1");
         Assert.Equal(-10, Info.GivedCurrency[0]);
         Assert.Equal(new[] { "Thief" }, Popups("ActionPopup"));
-        Act knight = Info.AllActions.Find(a => a.NameEN == "Knight");
-        knight.power = 3;
-        Info.ApplyAction(knight);
-        PowerPanel.Instance.PowerNum = 0.5f;
-        run.Do("rpc 2 ReceiveAction Extortionist 1");
-        Assert.Equal(0.5f, PowerPanel.Instance.PowerNum);
-        Assert.Contains("Knight", Popups("ActionPopup"));
+        foreach (string name in new[] { "Shield", "Knight" })
+        {
+            Act shield = Info.AllActions.Find(a => a.NameEN == name);
+            shield.power = 3;
+            Info.ApplyAction(shield);
+            PowerPanel.Instance.PowerNum = 0.5f;
+            Random.InitState(SeedFor(0.25, 0.75));
+            run.Do("rpc 2 ReceiveAction Extortionist 1");
+            Assert.Equal(0.5f, PowerPanel.Instance.PowerNum);
+            Assert.Contains(name, Popups("ActionPopup"));
+        }
     }
 
     [Fact]

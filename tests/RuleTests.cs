@@ -7,9 +7,6 @@ public class RuleTests
 {
     static Act Action(string name) => Info.AllActions.Find(a => a.NameEN == name);
 
-    /// <summary>A seed whose first Random.value lies in (low, high].</summary>
-    static int SeedFor(double low, double high) => Enumerable.Range(0, 999).First(s => new System.Random(s).NextDouble() is double v && v > low && v <= high);
-
     [Fact]
     public void BuyItemItself_StartsAtLevelZeroAndSaves_ThenRaisesUpToThree()
     {
@@ -129,12 +126,12 @@ public class RuleTests
         bool Knight(Act a, int level) { knight.power = level; return knight.CheckShieldResistance(a, 0); }
         bool Shield(Act a, int level, int seed) { shield.power = level; Random.InitState(seed); return shield.CheckShieldResistance(a, 0); }
         Assert.True(Knight(good, 0));
-        Assert.Equal(new[] { false, true }, new[] { Knight(bad, 2), Knight(bad, 3) });
-        Assert.False(Knight(evil, 3) || Knight(dirty, 3));
-        int middle = SeedFor(0.25, 0.5), top = SeedFor(0.75, 1);
-        Assert.Equal(new[] { true, false, false }, new[] { Shield(bad, 1, middle), Shield(good, 2, middle), Shield(bad, 3, middle) });
-        Assert.True(Shield(good, 3, top));
-        Assert.False(Shield(evil, 1, top) || Shield(dirty, 1, top));
+        Assert.Equal(new[] { false, true, false, true }, new[] { Knight(bad, 2), Knight(bad, 3), Knight(evil, 2), Knight(evil, 3) });
+        Assert.False(Knight(dirty, 3));
+        int low = SeedFor(0, 0.25), middle = SeedFor(0.25, 0.5), top = SeedFor(0.75, 1);
+        Assert.Equal(new[] { false, true, true }, new[] { Shield(bad, 1, middle), Shield(good, 2, middle), Shield(bad, 3, low) });
+        Assert.True(Shield(good, 0, top));
+        Assert.False(Shield(evil, 3, top) || Shield(dirty, 3, top));
     }
 
     [Fact]
