@@ -100,7 +100,7 @@ public class DayAward : MonoBehaviour
             var addresses = Dns.GetHostEntry("pool.ntp.org").AddressList;           
 
             //NTP uses UDP
-            var socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
+            using var socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
 
             socket.Connect(new IPEndPoint(addresses[0], 123));
 
@@ -127,7 +127,7 @@ public class DayAward : MonoBehaviour
     public static double LocalTime()
     {
         Debug.Log("Can't connect NTP, UseLocal");
-        return DateTime.Now.Subtract(new DateTime(1900, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalSeconds;
+        return DateTime.UtcNow.Subtract(new DateTime(1900, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalSeconds;
     }
 
     public void DecryptRTC(double time, out int ServerMinutes, out int ServerHours, out int ServerDays, out int ServerSeconds)
@@ -156,8 +156,8 @@ public class DayAward : MonoBehaviour
 		" || " + "Server Hours " + ServerHours + " Local hours " + LocalHours +
 		" || " + "Server Minutes " + ServerMinutes + " Local minutes " + LocalMinutes + "=================================");
 		// The award is due 24 hours after the last one, so on the next day it opens once the hour
-		// of the last award is reached.
-		if ((ServerDays - LocalDays == 1) && (ServerHours >= LocalHours))
+		// and minute of the last award are reached.
+		if ((ServerDays - LocalDays == 1) && (ServerHours * 60 + ServerMinutes >= LocalHours * 60 + LocalMinutes))
 		{
 			ActivateTakeAwardButton();
 		}
@@ -165,14 +165,15 @@ public class DayAward : MonoBehaviour
 		{ActivateTakeAwardButton();}
 		else
 		{
-			// Hours are counted across midnight, so the countdown on the next day stays within 23.
+			// Hours are counted across midnight, so the countdown on the next day stays within 23. A
+			// minute below the last award's leaves one hour more and fewer minutes.
 			if (ServerMinutes >= LocalMinutes)
 			{
 				DeactivateTakeAwardButton(23 - ((ServerDays - LocalDays) * 24 + ServerHours - LocalHours), 59 - Mathf.Abs(ServerMinutes - LocalMinutes));
 			}
 			else
 			{
-				DeactivateTakeAwardButton(23 - ((ServerDays - LocalDays) * 24 + ServerHours - LocalHours), 59 - Mathf.Abs(LocalMinutes - ServerMinutes));
+				DeactivateTakeAwardButton(24 - ((ServerDays - LocalDays) * 24 + ServerHours - LocalHours), Mathf.Abs(LocalMinutes - ServerMinutes) - 1);
 			}
 		}
 	}

@@ -48,7 +48,7 @@ public class RuleTests
     }
 
     [Fact]
-    public void CheckDayAward_OpensAfter24Hours_ElseCountsDownWithin23()
+    public void CheckDayAward_OpensAfter24Hours_ElseCountsDownWithin23ToTheMinute()
     {
         using var run = new GameRun();
         string After(double hours)
@@ -60,6 +60,7 @@ public class RuleTests
         Assert.Equal(Lang.TakeEN, After(25));
         Assert.Equal(Lang.TakeEN, After(72));
         Assert.StartsWith("00:", After(23));
+        Assert.Equal("00:00", After(24 - 1 / 60.0));
         Assert.False(Get<Button>("GiveDayAward").interactable);
         Assert.Equal("23:59", After(0));
     }
