@@ -29,7 +29,7 @@ public class Advertiser : MonoBehaviour, IRewardedVideoAdListener, INonSkippable
         Instance=this;
 		Appodeal.disableLocationPermissionCheck ();
 		Appodeal.confirm(SkippableVideo);
-        Appodeal.initialize(appKey, NonSkippableVideo);
+        Appodeal.initialize(appKey, SkippableVideo | NonSkippableVideo);
 
         Appodeal.setRewardedVideoCallbacks(this);
 		print ("Advertiser init");
@@ -126,6 +126,10 @@ public class Advertiser : MonoBehaviour, IRewardedVideoAdListener, INonSkippable
 		}
 		Debug.Log("ShowAds");
 		RewardForWideo = true;
+		// The progress flags are set before the video, so VideoEnd's ADSShown stays set.
+		ADSinProgress = true;
+		needToShow=false;
+		ADSShown = false;
 		// Only scene 0 actually shows the video. In any other scene VideoEnd runs at once and the
 		// reward flag is cleared, so no crystal is given.
 		if (Application.loadedLevel == 0) 
@@ -136,9 +140,6 @@ public class Advertiser : MonoBehaviour, IRewardedVideoAdListener, INonSkippable
 			VideoEnd();
 			RewardForWideo=false;
 		}
-		ADSinProgress = true;
-		needToShow=false;
-		ADSShown = false;
 		yield return null;
 	}
 	public void VideoEnd ()

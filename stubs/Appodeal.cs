@@ -1,6 +1,6 @@
-// Stand-in for the Appodeal ads SDK (an ad service is not rebuilt): cache makes a video loaded
-// (it stays loaded, as with the SDK's auto-cache), and show plays a loaded video through the
-// rewarded-video listener: shown, finished, closed.
+// Stand-in for the Appodeal ads SDK (an ad service is not rebuilt): cache makes a video of an
+// initialized type loaded (it stays loaded, as with the SDK's auto-cache), and show plays a loaded
+// video through the rewarded-video listener: shown, finished, closed.
 using UnityEngine;
 
 namespace AppodealAds.Unity.Common
@@ -32,15 +32,22 @@ namespace AppodealAds.Unity.Api
     {
         static readonly HashSet<int> loaded = new HashSet<int>();
         static IRewardedVideoAdListener listener;
+        static int initialized;
 
         public static void disableLocationPermissionCheck() { }
         public static void confirm(int adTypes) { }
-        public static void initialize(string appKey, int adTypes) => Engine.Print("[ads] initialized for " + adTypes);
+        public static void initialize(string appKey, int adTypes)
+        {
+            initialized |= adTypes;
+            Engine.Print("[ads] initialized for " + adTypes);
+        }
+
         public static void setRewardedVideoCallbacks(IRewardedVideoAdListener rewardedVideo) => listener = rewardedVideo;
         public static bool isLoaded(int adTypes) => loaded.Contains(adTypes);
 
         public static void cache(int adTypes)
         {
+            if ((initialized & adTypes) != adTypes) return;
             Engine.Print("[ads] video " + adTypes + " cached");
             loaded.Add(adTypes);
         }
@@ -58,6 +65,7 @@ namespace AppodealAds.Unity.Api
         {
             loaded.Clear();
             listener = null;
+            initialized = 0;
         }
     }
 }

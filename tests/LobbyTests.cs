@@ -102,6 +102,7 @@ public class LobbyTests
         Assert.True(run.Printed("[ads] showing video 128"));
         Assert.Equal("0001", Text("Crystals"));
         Assert.Equal("00:58", Text("GiveFreeCrystal"));
+        Assert.True(Advertiser.Instance.ADSShown);
         run.Boot();
         Assert.Equal(1, Info.Currency[1]);
     }
