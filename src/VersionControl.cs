@@ -27,10 +27,10 @@ public class VersionControl : MonoBehaviour {
 			Debug.Log(www.error);
 			Lobby.Instance.ShowErrorWindow("Error get version info!");
 		}
-		else if (www.text != Application.version)
+		else if (www.text.Trim() != Application.version)
 		{
-			// The match is exact, so any difference, including surrounding whitespace, counts as
-			// outdated.
+			// Surrounding whitespace, such as the file's last newline, is ignored; any other
+			// difference counts as outdated.
 			WrongVersion();
 		}
 		else

@@ -70,6 +70,7 @@ public class RuleTests
     {
         using (var run = new GameRun(boot: false))
         {
+            run.Updates.Files["http://updates.example/Ver.txt"] = Application.version + "\n";
             Host.Boot();
             run.Do("wait 1");
             Assert.False(Shown("VersionPanel") || Shown("ErrorWindow"));
