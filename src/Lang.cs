@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>RU is 0: the scripts compare (int)Lang.Selected with 0 for Russian.</summary>
+/// <summary>The language of every RU/EN text; Lang.Selected holds the chosen one.</summary>
 public enum Language { RU, EN }
 
 public class Lang : MonoBehaviour {

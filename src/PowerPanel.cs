@@ -358,8 +358,7 @@ public class PowerPanel : MonoBehaviour
         GameObject AbilityInstantiatePoint = Instantiate(ActionPrefab);
         AbilityInstantiatePoint.transform.SetParent(ActionsPanel.transform, false);
         AbilityInstantiatePoint.GetComponent<UIAct>().AttachedAction = act;
-		// Language value 0 selects the Russian text; any other value falls back to English.
-		if( (int) Lang.Selected == 0)
+		if (Lang.Selected == Language.RU)
 		{
 			AbilityInstantiatePoint.GetComponent<UIAct>().Name.text = act.NameRU;
 		}
@@ -374,7 +373,7 @@ public class PowerPanel : MonoBehaviour
     {
         GameObject AbilityInstantiatePoint = Instantiate(ActionPrefab);
         AbilityInstantiatePoint.transform.SetParent(ActionsPanel.transform, false);
-        if ((int)Lang.Selected == 0)
+        if (Lang.Selected == Language.RU)
         {
             AbilityInstantiatePoint.GetComponent<UIAct>().Name.text = "Пусто";
         }

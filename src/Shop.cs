@@ -43,7 +43,7 @@ public class Shop : MonoBehaviour
 		// AllButtons must be ordered Dirty, Bad, Evil, Good, VeryGood, Beautiful, and each
 		// button's second child holds its icon.
 		CaptionImage.sprite = AllButtons[0].transform.GetChild(1).GetComponent<Image>().sprite;
-		if((int) Lang.Selected == 0)
+		if (Lang.Selected == Language.RU)
 		{
 			CaptionText.text = Lang.DirtyTriksRU;
 		}
@@ -59,7 +59,7 @@ public class Shop : MonoBehaviour
         SelectedCategory = TypeAct.Bad;
         InitSelectedCategory();
 		CaptionImage.sprite = AllButtons[1].transform.GetChild(1).GetComponent<Image>().sprite;
-		if ((int)Lang.Selected == 0)
+		if (Lang.Selected == Language.RU)
         {
             CaptionText.text = Lang.BeastlinessRU;
 		}
@@ -75,7 +75,7 @@ public class Shop : MonoBehaviour
         SelectedCategory = TypeAct.Evel;
         InitSelectedCategory();
 		CaptionImage.sprite = AllButtons[2].transform.GetChild(1).GetComponent<Image>().sprite;
-		if ((int)Lang.Selected == 0)
+		if (Lang.Selected == Language.RU)
         {
             CaptionText.text = Lang.AbominationRU;
 		}
@@ -91,7 +91,7 @@ public class Shop : MonoBehaviour
         SelectedCategory = TypeAct.Good;
         InitSelectedCategory();
 		CaptionImage.sprite = AllButtons[3].transform.GetChild(1).GetComponent<Image>().sprite;
-		if ((int)Lang.Selected == 0)
+		if (Lang.Selected == Language.RU)
         {
             CaptionText.text = Lang.AmenitiesRU;
 		}
@@ -107,7 +107,7 @@ public class Shop : MonoBehaviour
         SelectedCategory = TypeAct.VeryGood;
         InitSelectedCategory();
 		CaptionImage.sprite = AllButtons[4].transform.GetChild(1).GetComponent<Image>().sprite;
-		if ((int)Lang.Selected == 0)
+		if (Lang.Selected == Language.RU)
         {
             CaptionText.text = Lang.UsefulnessRU;
 		}
@@ -122,7 +122,7 @@ public class Shop : MonoBehaviour
         SelectedCategory = TypeAct.Beautiful;
         InitSelectedCategory();
 		CaptionImage.sprite = AllButtons[5].transform.GetChild(1).GetComponent<Image>().sprite;
-		if ((int)Lang.Selected == 0)
+		if (Lang.Selected == Language.RU)
         {
             CaptionText.text = Lang.MiraclesRU;
 		}
@@ -178,7 +178,7 @@ public class Shop : MonoBehaviour
             else
             {
                 BuyButton.gameObject.SetActive(false);
-                if ((int)Lang.Selected == 0)
+                if (Lang.Selected == Language.RU)
                 {
                     Description.text = Lang.NeedMoreLvlRU + item.NeedLvlToOpen[item.power + 1];
                 }
@@ -193,7 +193,7 @@ public class Shop : MonoBehaviour
         {
             BuyButton.gameObject.SetActive(false);
         }
-        if ((int)Lang.Selected == 0)
+        if (Lang.Selected == Language.RU)
         {
             if(SelectedItem.power >= 3)
             {

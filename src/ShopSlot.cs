@@ -56,7 +56,7 @@ public class ShopSlot : MonoBehaviour
         {
             PriceT.text = string.Empty;
         }
-        if ((int)Lang.Selected == 0)
+        if (Lang.Selected == Language.RU)
         {
             NameT.text = BoundAct.NameRU + " L" + (BoundAct.power + 1);
         }
