@@ -195,7 +195,7 @@ public class Act : MonoBehaviour
     {
         // The popup is parented to the multiplayer panel with worldPositionStays false, then moved
         // 10 px to the right of the given player.
-        GameObject SFXImageG = (GameObject)Instantiate(SFXImage);
+        GameObject SFXImageG = Instantiate(SFXImage);
         SFXImageG.transform.SetParent(DialogManager.Instance.MultiplayerPanel.transform, false);
         SFXImageG.GetComponent<RectTransform>().position = MasterGO.GetComponent<RectTransform>().position + new Vector3(10, 0, 0);
         SFXImageG.GetComponent<Image>().sprite = Icon;
@@ -222,7 +222,7 @@ public class Act : MonoBehaviour
             {
                 GameInfo.Instance.GivedXP += PlayersPanel.Instance.ActionToPlayer.PrizeXP[PlayersPanel.Instance.ActionToPlayer.power];
                 //Показываем полученный опыт за действие.
-                GameObject GiveXP = (GameObject)Instantiate(DialogManager.Instance.GiveXPImagePrefab);
+                GameObject GiveXP = Instantiate(DialogManager.Instance.GiveXPImagePrefab);
                 GiveXP.transform.SetParent(DialogManager.Instance.MultiplayerPanel.transform, false);
                 GiveXP.GetComponent<RectTransform>().position = MasterGO.GetComponent<RectTransform>().position + new Vector3(-20, 0, 0);
                 GiveXP.GetComponentInChildren<Text>().text = "+" + PlayersPanel.Instance.ActionToPlayer.PrizeXP[PlayersPanel.Instance.ActionToPlayer.power];
@@ -238,11 +238,11 @@ public class Act : MonoBehaviour
             GameObject Carma;
             if (PlayersPanel.Instance.ActionToPlayer.PrizeCarma[PlayersPanel.Instance.ActionToPlayer.power] > 0)
             {
-                Carma = (GameObject)Instantiate(DialogManager.Instance.GoodCarmaImagePrefab);
+                Carma = Instantiate(DialogManager.Instance.GoodCarmaImagePrefab);
             }
             else
             {
-                Carma = (GameObject)Instantiate(DialogManager.Instance.BadCarmaImagePrefab);
+                Carma = Instantiate(DialogManager.Instance.BadCarmaImagePrefab);
             }
             Carma.transform.SetParent(DialogManager.Instance.MultiplayerPanel.transform, false);
             Carma.GetComponent<RectTransform>().position = MasterGO.GetComponent<RectTransform>().position + new Vector3(-20, -20, 0);
@@ -257,7 +257,7 @@ public class Act : MonoBehaviour
             {
                 GameInfo.Instance.Currency[0] += PlayersPanel.Instance.ActionToPlayer.PrizeCoins[PlayersPanel.Instance.ActionToPlayer.power];
                 //Показываем полученные деньги за действие.
-                GameObject GiveCoins = (GameObject)Instantiate(DialogManager.Instance.GiveCoinsImagePrefab);
+                GameObject GiveCoins = Instantiate(DialogManager.Instance.GiveCoinsImagePrefab);
                 GiveCoins.transform.SetParent(DialogManager.Instance.MultiplayerPanel.transform, false);
                 // Popups stack 20 px apart below the player: XP at y 0, karma at -20, coins at
                 // -40, power at -60, all at x -20.
@@ -274,7 +274,7 @@ public class Act : MonoBehaviour
                 // PrizePower is stored divided by 1000. For example, 0.05 adds 0.05 to PowerNum.
                 PowerPanel.Instance.PowerNum += PlayersPanel.Instance.ActionToPlayer.PrizePower[PlayersPanel.Instance.ActionToPlayer.power];
                 //Показываем полученное количество Power.
-                GameObject GivePower = (GameObject)Instantiate(DialogManager.Instance.GivePowerImagePrefab);
+                GameObject GivePower = Instantiate(DialogManager.Instance.GivePowerImagePrefab);
                 GivePower.transform.SetParent(DialogManager.Instance.MultiplayerPanel.transform, false);
                 GivePower.GetComponent<RectTransform>().position = MasterGO.GetComponent<RectTransform>().position + new Vector3(-20, -20 - 20 - 20, 0);
                 // The power popup shows the value times 1000, so a prize of 0.05 reads "+50".
@@ -333,7 +333,7 @@ public class Act : MonoBehaviour
             if (PlayersPanel.Instance.AllUIPlayers[j].ID == IDPlayer)
             {
                 //Отображение рыцаря
-                GameObject DenySFXImage = (GameObject)Instantiate(DefendAction.SFXImage);
+                GameObject DenySFXImage = Instantiate(DefendAction.SFXImage);
                 DenySFXImage.transform.SetParent(DialogManager.Instance.MultiplayerPanel.transform, false);
                 DenySFXImage.GetComponent<RectTransform>().position = PlayersPanel.Instance.AllUIPlayers[j].gameObject.GetComponent<RectTransform>().position + new Vector3(30, 0, 0);
                 DenySFXImage.GetComponent<Image>().sprite = DefendAction.Icon;
@@ -347,7 +347,7 @@ public class Act : MonoBehaviour
                 }
                 Destroy(DenySFXImage, 3);
 
-                GameObject SFXImageG = (GameObject)Instantiate(SFXImage);
+                GameObject SFXImageG = Instantiate(SFXImage);
                 SFXImageG.transform.SetParent(DialogManager.Instance.MultiplayerPanel.transform, false);
                 SFXImageG.GetComponent<RectTransform>().position = PlayersPanel.Instance.AllUIPlayers[j].gameObject.GetComponent<RectTransform>().position + new Vector3(10, 0, 0);
                 SFXImageG.GetComponent<Image>().sprite = this.Icon;
@@ -407,7 +407,7 @@ public class Act : MonoBehaviour
     {
         Debug.Log("Recive action " + NameEN);
         // The full-screen effect is placed at the panel origin.
-        GameObject GOStart = (GameObject)Instantiate(SFXPrefab);
+        GameObject GOStart = Instantiate(SFXPrefab);
         GOStart.transform.SetParent(DialogManager.Instance.MultiplayerPanel.transform, false);
         GOStart.GetComponent<RectTransform>().position = new Vector3(0, 0, 0);
         if (typeAct == TypeAct.Good)
@@ -430,7 +430,7 @@ public class Act : MonoBehaviour
         {
             if (PlayersPanel.Instance.AllUIPlayers[i].ID == IDPlayer)
             {
-                GameObject SFXImageG = (GameObject)Instantiate(SFXImage);
+                GameObject SFXImageG = Instantiate(SFXImage);
                 SFXImageG.transform.SetParent(DialogManager.Instance.MultiplayerPanel.transform, false);
                 SFXImageG.GetComponent<RectTransform>().position = PlayersPanel.Instance.AllUIPlayers[i].gameObject.GetComponent<RectTransform>().position + new Vector3(10, 0, 0);
                 SFXImageG.GetComponent<Image>().sprite = this.Icon;
@@ -458,7 +458,7 @@ public class Act : MonoBehaviour
         // Subtracts from GivedXP with no floor, so the total can go below zero. parentObj is not
         // used; the popup sits 20 px left of the multiplayer panel.
         GameInfo.Instance.GivedXP -= numToDecrement;
-        GameObject TakeXP = (GameObject)Instantiate(DialogManager.Instance.GiveXPImagePrefab);
+        GameObject TakeXP = Instantiate(DialogManager.Instance.GiveXPImagePrefab);
         TakeXP.transform.SetParent(DialogManager.Instance.MultiplayerPanel.transform, false);
         TakeXP.GetComponent<RectTransform>().position = DialogManager.Instance.MultiplayerPanel.gameObject.GetComponent<RectTransform>().position + new Vector3(-20, 0, 0);
         TakeXP.GetComponentInChildren<Text>().text = "-" + numToDecrement;
@@ -476,7 +476,7 @@ public class Act : MonoBehaviour
     {
         // Coins are taken from GivedCurrency[0] with no floor check.
         GameInfo.Instance.GivedCurrency[0] -= numToDecrement;
-        GameObject TakeCoins = (GameObject)Instantiate(DialogManager.Instance.GiveCoinsImagePrefab);
+        GameObject TakeCoins = Instantiate(DialogManager.Instance.GiveCoinsImagePrefab);
         TakeCoins.transform.SetParent(DialogManager.Instance.MultiplayerPanel.transform, false);
         TakeCoins.GetComponent<RectTransform>().position = DialogManager.Instance.MultiplayerPanel.gameObject.GetComponent<RectTransform>().position + new Vector3(-20, -20, 0);
         TakeCoins.GetComponentInChildren<Text>().text = "-" + numToDecrement;
@@ -494,7 +494,7 @@ public class Act : MonoBehaviour
     {
         // The amount is in the /1000 scale. For example, 0.3 is subtracted and shown as "-300".
         PowerPanel.Instance.PowerNum -= numToDecrement;
-        GameObject TakePower = (GameObject)Instantiate(DialogManager.Instance.GivePowerImagePrefab);
+        GameObject TakePower = Instantiate(DialogManager.Instance.GivePowerImagePrefab);
         TakePower.transform.SetParent(DialogManager.Instance.MultiplayerPanel.transform, false);
         TakePower.GetComponent<RectTransform>().position = DialogManager.Instance.MultiplayerPanel.gameObject.GetComponent<RectTransform>().position + new Vector3(-20, -20 - 20, 0);
         TakePower.GetComponentInChildren<Text>().text = "-" + numToDecrement * 1000;
@@ -512,7 +512,7 @@ public class Act : MonoBehaviour
     {
         // Mirrors TakeXP with a green "+" popup. The parameter name aside, the amount is added.
         GameInfo.Instance.GivedXP += numToDecrement;
-        GameObject GiveXP = (GameObject)Instantiate(DialogManager.Instance.GiveXPImagePrefab);
+        GameObject GiveXP = Instantiate(DialogManager.Instance.GiveXPImagePrefab);
         GiveXP.transform.SetParent(DialogManager.Instance.MultiplayerPanel.transform, false);
         GiveXP.GetComponent<RectTransform>().position = DialogManager.Instance.MultiplayerPanel.gameObject.GetComponent<RectTransform>().position + new Vector3(-20, 0, 0);
         GiveXP.GetComponentInChildren<Text>().text = "+" + numToDecrement;
@@ -530,7 +530,7 @@ public class Act : MonoBehaviour
     {
         // Coins are added to GivedCurrency[0], the same slot TakeCoins subtracts from.
         GameInfo.Instance.GivedCurrency[0] += numToDecrement;
-        GameObject GiveCoins = (GameObject)Instantiate(DialogManager.Instance.GiveCoinsImagePrefab);
+        GameObject GiveCoins = Instantiate(DialogManager.Instance.GiveCoinsImagePrefab);
         GiveCoins.transform.SetParent(DialogManager.Instance.MultiplayerPanel.transform, false);
         GiveCoins.GetComponent<RectTransform>().position = DialogManager.Instance.MultiplayerPanel.gameObject.GetComponent<RectTransform>().position + new Vector3(-20, -20, 0);
         GiveCoins.GetComponentInChildren<Text>().text = "+" + numToDecrement;
@@ -548,7 +548,7 @@ public class Act : MonoBehaviour
     {
         // The amount is in the /1000 scale. For example, 1 shows "+1000".
         PowerPanel.Instance.PowerNum += numToDecrement;
-        GameObject GivePower = (GameObject)Instantiate(DialogManager.Instance.GivePowerImagePrefab);
+        GameObject GivePower = Instantiate(DialogManager.Instance.GivePowerImagePrefab);
         GivePower.transform.SetParent(DialogManager.Instance.MultiplayerPanel.transform, false);
         GivePower.GetComponent<RectTransform>().position = DialogManager.Instance.MultiplayerPanel.gameObject.GetComponent<RectTransform>().position + new Vector3(-20, -20 - 20, 0);
         GivePower.GetComponentInChildren<Text>().text = "+" + numToDecrement * 1000;

@@ -14,7 +14,7 @@ public class Buddy : Act
     /// </summary>
     public override void PreAction()
     {
-        if ((bool)PlayersPanel.Instance)
+        if (PlayersPanel.Instance)
         {
             PlayersPanel.Instance.PleaseChoosePlayerForAction(this);
         }
@@ -37,6 +37,6 @@ public class Buddy : Act
 
 
         //Даём игроку монеты.
-        GiveCoins(PowerPanel.Instance.gameObject.gameObject, PrizeCoins[power]);
+        GiveCoins(PowerPanel.Instance.gameObject, PrizeCoins[power]);
     }
 }

@@ -14,7 +14,7 @@ public class Extortionist : Act
     /// </summary>
     public override void PreAction()
     {
-        if ((bool)PlayersPanel.Instance)
+        if (PlayersPanel.Instance)
         {
             PlayersPanel.Instance.PleaseChoosePlayerForAction(this);
         }

@@ -18,7 +18,7 @@ public class Gangster : Act
     {
         // The singleton is checked through Unity's bool conversion, so a destroyed panel also
         // skips player selection.
-        if ((bool)PlayersPanel.Instance)
+        if (PlayersPanel.Instance)
         {
             PlayersPanel.Instance.PleaseChoosePlayerForAction(this);
         }

@@ -23,7 +23,7 @@ public class Lobby : MonoBehaviour
 
 		CloseStartGameBonus();
 		Application.targetFrameRate = 30;
-		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
        
 		CloseErrorWindow();

@@ -31,7 +31,7 @@ public class MainPanel : MonoBehaviour
                 Carma.text = "+ " + GameInfo.Instance.Carma.ToString();
                 Carma.color = Color.green;
                 BadCarmaIMG.fillAmount = 0;
-                GoodCarmaIMG.fillAmount = ((float)GameInfo.Instance.Carma / 1000f);
+                GoodCarmaIMG.fillAmount = GameInfo.Instance.Carma / 1000f;
             }
                 
             else
@@ -39,7 +39,7 @@ public class MainPanel : MonoBehaviour
                 Carma.text = GameInfo.Instance.Carma.ToString();
                 Carma.color = Color.red;
                 GoodCarmaIMG.fillAmount = 0;
-                BadCarmaIMG.fillAmount = (Mathf.Abs((float)GameInfo.Instance.Carma / 1000f));
+                BadCarmaIMG.fillAmount = Mathf.Abs(GameInfo.Instance.Carma / 1000f);
                 }
 		}
 

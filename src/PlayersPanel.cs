@@ -141,12 +141,12 @@ public class PlayersPanel : MonoBehaviour
             // values take the bad bar, filled by the absolute value as on the main panel.
             if(MyPlayer.Karma > 0)
             {
-                CurrUIPlayer.GoodCarma.fillAmount = (float)MyPlayer.Karma/1000.0f;
+                CurrUIPlayer.GoodCarma.fillAmount = MyPlayer.Karma/1000.0f;
                 CurrUIPlayer.BadCarma.gameObject.SetActive(false);
             }
             else
             {
-                CurrUIPlayer.BadCarma.fillAmount = Mathf.Abs((float)MyPlayer.Karma / 1000.0f);
+                CurrUIPlayer.BadCarma.fillAmount = Mathf.Abs(MyPlayer.Karma / 1000.0f);
                 CurrUIPlayer.GoodCarma.gameObject.SetActive(false);
             }
             AllUIPlayers.Add(CurrUIPlayer);

@@ -17,7 +17,7 @@ public class Teacher : Act
     public override void PreAction()
     {
         // The target is chosen first. The action is sent only after a player is picked.
-        if ((bool)PlayersPanel.Instance)
+        if (PlayersPanel.Instance)
         {
             PlayersPanel.Instance.PleaseChoosePlayerForAction(this);
         }

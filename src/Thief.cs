@@ -15,7 +15,7 @@ public class Thief : Act
     /// </summary>
     public override void PreAction()
     {
-        if ((bool)PlayersPanel.Instance)
+        if (PlayersPanel.Instance)
         {
             PlayersPanel.Instance.PleaseChoosePlayerForAction(this);
         }
@@ -40,6 +40,6 @@ public class Thief : Act
         }
         base.Affect(power, IDPlayer);
         // Coins come from GivedCurrency[0] with no floor, so the balance may go negative.
-        TakeCoins(PowerPanel.Instance.gameObject.gameObject, PrizeCoins[power]);
+        TakeCoins(PowerPanel.Instance.gameObject, PrizeCoins[power]);
     }
 }
