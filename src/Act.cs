@@ -507,15 +507,15 @@ public class Act : MonoBehaviour
     /// Даётся опыт.
     /// </summary>
     /// <param name="parentObj"></param>
-    /// <param name="numToDecrement"></param>
-    public void GiveXP(GameObject parentObj, int numToDecrement)
+    /// <param name="numToIncrement"></param>
+    public void GiveXP(GameObject parentObj, int numToIncrement)
     {
-        // Mirrors TakeXP with a green "+" popup. The parameter name aside, the amount is added.
-        GameInfo.Instance.GivedXP += numToDecrement;
+        // Mirrors TakeXP with a green "+" popup.
+        GameInfo.Instance.GivedXP += numToIncrement;
         GameObject GiveXP = Instantiate(DialogManager.Instance.GiveXPImagePrefab);
         GiveXP.transform.SetParent(DialogManager.Instance.MultiplayerPanel.transform, false);
         GiveXP.GetComponent<RectTransform>().position = DialogManager.Instance.MultiplayerPanel.gameObject.GetComponent<RectTransform>().position + new Vector3(-20, 0, 0);
-        GiveXP.GetComponentInChildren<Text>().text = "+" + numToDecrement;
+        GiveXP.GetComponentInChildren<Text>().text = "+" + numToIncrement;
         GiveXP.GetComponentInChildren<Text>().color = Color.green;
 
         Destroy(GiveXP, 3);
@@ -525,15 +525,15 @@ public class Act : MonoBehaviour
     /// Даются монеты.
     /// </summary>
     /// <param name="parentObj"></param>
-    /// <param name="numToDecrement"></param>
-    public void GiveCoins(GameObject parentObj, int numToDecrement)
+    /// <param name="numToIncrement"></param>
+    public void GiveCoins(GameObject parentObj, int numToIncrement)
     {
         // Coins are added to GivedCurrency[0], the same slot TakeCoins subtracts from.
-        GameInfo.Instance.GivedCurrency[0] += numToDecrement;
+        GameInfo.Instance.GivedCurrency[0] += numToIncrement;
         GameObject GiveCoins = Instantiate(DialogManager.Instance.GiveCoinsImagePrefab);
         GiveCoins.transform.SetParent(DialogManager.Instance.MultiplayerPanel.transform, false);
         GiveCoins.GetComponent<RectTransform>().position = DialogManager.Instance.MultiplayerPanel.gameObject.GetComponent<RectTransform>().position + new Vector3(-20, -20, 0);
-        GiveCoins.GetComponentInChildren<Text>().text = "+" + numToDecrement;
+        GiveCoins.GetComponentInChildren<Text>().text = "+" + numToIncrement;
         GiveCoins.GetComponentInChildren<Text>().color = Color.green;
 
         Destroy(GiveCoins, 3);
@@ -543,15 +543,15 @@ public class Act : MonoBehaviour
     /// Даётся определённое количество Power.
     /// </summary>
     /// <param name="parentObj"></param>
-    /// <param name="numToDecrement"></param>
-    public void GivePower(GameObject parentObj, float numToDecrement)
+    /// <param name="numToIncrement"></param>
+    public void GivePower(GameObject parentObj, float numToIncrement)
     {
         // The amount is in the /1000 scale. For example, 1 shows "+1000".
-        PowerPanel.Instance.PowerNum += numToDecrement;
+        PowerPanel.Instance.PowerNum += numToIncrement;
         GameObject GivePower = Instantiate(DialogManager.Instance.GivePowerImagePrefab);
         GivePower.transform.SetParent(DialogManager.Instance.MultiplayerPanel.transform, false);
         GivePower.GetComponent<RectTransform>().position = DialogManager.Instance.MultiplayerPanel.gameObject.GetComponent<RectTransform>().position + new Vector3(-20, -20 - 20, 0);
-        GivePower.GetComponentInChildren<Text>().text = "+" + numToDecrement * 1000;
+        GivePower.GetComponentInChildren<Text>().text = "+" + numToIncrement * 1000;
         GivePower.GetComponentInChildren<Text>().color = Color.green;
 
         Destroy(GivePower, 3);

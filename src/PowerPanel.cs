@@ -353,38 +353,36 @@ public class PowerPanel : MonoBehaviour
 	public void CreateActInstance(Act act)
 	{
         Debug.Log("Action "+ act);
-        // This local hides the field of the same name, so the field is never assigned by this
-        // method.
-        GameObject AbilityInstantiatePoint = Instantiate(ActionPrefab);
-        AbilityInstantiatePoint.transform.SetParent(ActionsPanel.transform, false);
-        AbilityInstantiatePoint.GetComponent<UIAct>().AttachedAction = act;
+        GameObject ActionElement = Instantiate(ActionPrefab);
+        ActionElement.transform.SetParent(ActionsPanel.transform, false);
+        ActionElement.GetComponent<UIAct>().AttachedAction = act;
 		if (Lang.Selected == Language.RU)
 		{
-			AbilityInstantiatePoint.GetComponent<UIAct>().Name.text = act.NameRU;
+			ActionElement.GetComponent<UIAct>().Name.text = act.NameRU;
 		}
 		else
 		{
-			AbilityInstantiatePoint.GetComponent<UIAct>().Name.text = act.NameEN;
+			ActionElement.GetComponent<UIAct>().Name.text = act.NameEN;
 		}
-        AbilityInstantiatePoint.GetComponent<UIAct>().IMG.sprite = act.Icon;
+        ActionElement.GetComponent<UIAct>().IMG.sprite = act.Icon;
     }
 
     public void CreateEmptyActInstance()
     {
-        GameObject AbilityInstantiatePoint = Instantiate(ActionPrefab);
-        AbilityInstantiatePoint.transform.SetParent(ActionsPanel.transform, false);
+        GameObject ActionElement = Instantiate(ActionPrefab);
+        ActionElement.transform.SetParent(ActionsPanel.transform, false);
         if (Lang.Selected == Language.RU)
         {
-            AbilityInstantiatePoint.GetComponent<UIAct>().Name.text = "Пусто";
+            ActionElement.GetComponent<UIAct>().Name.text = "Пусто";
         }
         else
         {
-            AbilityInstantiatePoint.GetComponent<UIAct>().Name.text = "Empty";
+            ActionElement.GetComponent<UIAct>().Name.text = "Empty";
         }
-        AbilityInstantiatePoint.GetComponent<UIAct>().IMG.sprite = null;
-        Color tmp_color = AbilityInstantiatePoint.GetComponent<UIAct>().IMG.color;
+        ActionElement.GetComponent<UIAct>().IMG.sprite = null;
+        Color tmp_color = ActionElement.GetComponent<UIAct>().IMG.color;
         tmp_color.a = 0;
-        AbilityInstantiatePoint.GetComponent<UIAct>().IMG.color = tmp_color;
+        ActionElement.GetComponent<UIAct>().IMG.color = tmp_color;
         
         // Only the empty placeholder hides the panel by itself, after 1.5 s. ShowActionPanel
         // cancels that pending hide so a panel opened afterward stays up.
