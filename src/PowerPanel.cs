@@ -94,7 +94,7 @@ public class PowerPanel : MonoBehaviour
         }
         else if (power == Power.High)
         {
-            PowerNum -= 1;
+            PowerNum -= HighPowerLimit;
         }
         PowerIndicatorIMG.fillAmount = PowerNum;
         CalculateOpenedActions();
